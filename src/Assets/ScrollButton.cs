@@ -1,3 +1,4 @@
+using MelsaVo;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,0 +1,31 @@
+using System;
+using System.IO;
+
+namespace MelsaVo.Host
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            string dataPath = args.Length > 0 ? args[0] : FindAssets(Directory.GetCurrentDirectory()) ?? FindAssets(AppContext.BaseDirectory);
+            string persistentDataPath = args.Length > 1 ? args[1]
+                : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MelsaVo");
+            Player player = new Player(Path.GetFullPath(dataPath), persistentDataPath);
+            string line;
+            while (!player.Quit && (line = Console.ReadLine()) != null)
+            {
+                string output = player.Execute(line);
+                if (output != null)
+                    Console.WriteLine(output);
+            }
+        }
+
+        private static string FindAssets(string folder)
+        {
+            for (DirectoryInfo dir = new DirectoryInfo(folder); dir != null; dir = dir.Parent)
+                if (Directory.Exists(Path.Combine(dir.FullName, "src", "Assets", "Resources")))
+                    return Path.Combine(dir.FullName, "src", "Assets");
+            return null;
+        }
+    }
+}

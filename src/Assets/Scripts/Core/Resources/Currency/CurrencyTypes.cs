@@ -1,0 +1,8 @@
+namespace MelsaVo
+{
+    public enum CurrencyTypes
+    {
+        Coins = 0,
+        Lolipop = 1
+    }
+}

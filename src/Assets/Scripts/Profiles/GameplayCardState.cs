@@ -1,0 +1,9 @@
+using System;
+
+namespace Saves
+{
+    [Serializable]
+    public class GameplayCardState
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace MelsaVo
+{
+    public enum LevelStates
+    {
+        Open,
+        Available,
+        Passed
+    }
+}

@@ -1,0 +1,11 @@
+namespace MelsaVo
+{
+    public enum BooleanOperationTypes
+    {
+        Less,
+        Greater,
+        Equal,
+        GreaterOrEqual,
+        LessOrEqual
+    }
+}

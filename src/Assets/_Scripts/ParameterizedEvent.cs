@@ -1,0 +1,10 @@
+using System;
+using UnityEngine.Events;
+
+namespace MelsaVo
+{
+    [Serializable]
+    public class ParameterizedEvent : UnityEvent
+    {
+    }
+}

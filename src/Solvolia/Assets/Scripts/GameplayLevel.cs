@@ -1,0 +1,6 @@
+namespace MelsaVo
+{
+    public class GameplayLevel
+    {
+    }
+}
