@@ -34,10 +34,10 @@ namespace MelsaVo.Host
                     new CurrencyData { Name = "Lolipop", Type = CurrencyTypes.Lolipop, Sprite = Art("Currency/Lolipop") }
                 }));
 
-            Profiles(Obj("Profiles"));
-            Audio(Obj("Audio"));
-            Options(Obj("Options"));
-            StoreItem joker = Store(Obj("Store"));
+            Profiles(Obj("Profiles Controller"));
+            Audio(Obj("Audio Controller"));
+            Options(Obj("Options Controller"));
+            StoreItem joker = Store(Obj("Store Controller"));
             TrophiesPopup(Obj("Trophies Popup"));
             Loading(Obj("Loading Screen"));
 
