@@ -20,6 +20,8 @@ namespace MelsaVo.Host
             SceneManager.Register(Scenes.Gameplay, Gameplay);
             SceneManager.Register(Scenes.Minigame, Minigame);
             Resources.RegisterPrefab("Pause Window", PauseWindow);
+            Resources.RegisterPrefab("Comics/Comics 0", root => ComicsPrefab(root, 0, 3));
+            Resources.RegisterPrefab("Comics/Comics 1", root => ComicsPrefab(root, 1, 2));
         }
 
         private static void Loader()

@@ -121,7 +121,7 @@ namespace MelsaVo.Host
             text.Append(' ', depth * 2).Append(t.name);
             TMP_Text label = t.GetComponent<TMP_Text>();
             if (label != null)
-                text.Append(" \"" + label.text + "\"");
+                text.Append(" \"" + label.text.Replace("\n", "\\n") + "\"");
             Image image = t.GetComponent<Image>();
             if (image != null && image.sprite != null)
                 text.Append(" <" + image.sprite.name + ">");

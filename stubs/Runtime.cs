@@ -140,7 +140,7 @@ namespace UnityEngine
         {
             Engine.buildingAsset = true;
             Engine.suspended++;
-            GameObject prefab = new GameObject(path);
+            GameObject prefab = new GameObject(Path.GetFileName(path));
             try
             {
                 build(prefab);
