@@ -49,8 +49,8 @@ namespace UnityEngine
             Time.time += deltaTime;
             Time.frameCount++;
             Behaviour[] all = behaviours.ToArray();
-            foreach (Behaviour b in all)
-                if (b.live && !b.started)
+            foreach (Behaviour b in all.Where(b => b.live && !b.started).ToArray())
+                if (b.live)
                 {
                     b.started = true;
                     if (Send(b, "Start") is IEnumerator routine && b is MonoBehaviour mono)
