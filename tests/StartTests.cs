@@ -81,14 +81,17 @@ namespace MelsaVo.Tests
             Play.Run(player, "click Profiles", "click Create", "click Create", "click Profile 2");
             Assert.Equal("Player 2", ProfilesController.Instance.CurrentProfile.ProfileData.Name);
             Assert.Equal("> Player 2", Play.Text("Profile 2/Name"));
+            Assert.Equal(1, ProfilesController.Instance.CurrentProfile.GetCurrentLevel());
             Assert.Equal("Empty", Play.Text("Profile 3/Name"));
             Play.Run(player, "click Create", "click Create", "click Create");
             Assert.Equal(4, ProfilesController.Instance.ProfilesData.ProfilesNames.Count);
             ProfilesController.Instance.CurrentProfile.AddCurrency(CurrencyTypes.Coins, 70);
+            ProfilesController.Instance.CurrentProfile.IncreaseLevel();
 
             Play.ToTitle(saves: saves);
             Assert.Equal("Player 2", ProfilesController.Instance.CurrentProfile.ProfileData.Name);
             Assert.Equal(70, ProfilesController.Instance.CurrentProfile.GetCurrency(CurrencyTypes.Coins).Quantity);
+            Assert.Equal(2, ProfilesController.Instance.CurrentProfile.GetCurrentLevel());
             Assert.Equal(4, ProfilesController.Instance.ProfilesData.ProfilesNames.Count);
         }
 

@@ -49,7 +49,12 @@ namespace MelsaVo
 
         private Profile LoadProfile(string name)
         {
-            return Load<Profile>(GetPath("Profile_" + name)) ?? new Profile(name);
+            Profile profile = Load<Profile>(GetPath("Profile_" + name));
+            if (profile == null)
+                return new Profile(name);
+
+            profile.ProfileData.CurrentLevel = profile.GetMaximumAvailableLevel();
+            return profile;
         }
 
         public void SaveProfilesData()
