@@ -35,12 +35,16 @@ namespace MelsaVo.Host
             switch (words[0])
             {
                 case "wait":
-                    Wait(float.Parse(argument, CultureInfo.InvariantCulture));
+                    if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                        return "wait takes a number of seconds";
+                    Wait(seconds);
                     return null;
                 case "click":
                     return Click(argument);
                 case "key":
-                    Input.PressKey(Enum.Parse<KeyCode>(argument, true));
+                    if (!Enum.TryParse(argument, true, out KeyCode key))
+                        return "Keys: " + string.Join(", ", Enum.GetNames<KeyCode>().Skip(1));
+                    Input.PressKey(key);
                     Engine.Frame(FrameTime);
                     return null;
                 case "focus":
