@@ -14,9 +14,16 @@ namespace MelsaVo.Host
             string line;
             while (!player.Quit && (line = Console.ReadLine()) != null)
             {
-                string output = player.Execute(line);
-                if (output != null)
-                    Console.WriteLine(output);
+                try
+                {
+                    string output = player.Execute(line);
+                    if (output != null)
+                        Console.WriteLine(output);
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("Exception: " + e);
+                }
             }
         }
 

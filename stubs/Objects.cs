@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -134,11 +133,7 @@ namespace UnityEngine
         {
             foreach (Component component in components.ToArray())
                 if (component is MonoBehaviour)
-                {
-                    MethodInfo method = component.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                        .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == (value == null ? 0 : 1));
-                    method?.Invoke(component, value == null ? null : new[] { value });
-                }
+                    Engine.Send(component, methodName, value == null ? new object[0] : new[] { value });
         }
     }
 
