@@ -101,11 +101,6 @@ namespace UnityEngine
             return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            return (T)(object)GetComponentsInChildren<T>().FirstOrDefault();
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return components.OfType<T>().Concat(transform.children.SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray();
@@ -147,11 +142,6 @@ namespace UnityEngine
         {
             return gameObject.GetComponent<T>();
         }
-
-        public T GetComponentInChildren<T>()
-        {
-            return gameObject.GetComponentInChildren<T>();
-        }
     }
 
     public class Behaviour : Component
@@ -178,8 +168,6 @@ namespace UnityEngine
                     Engine.Awaken(gameObject);
             }
         }
-
-        public bool isActiveAndEnabled => live;
 
         internal virtual void Tick()
         {
@@ -219,7 +207,6 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
         public Transform parent { get => parentTransform; set => SetParent(value); }
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
 
         public Vector3 position
         {
@@ -249,19 +236,6 @@ namespace UnityEngine
                 Engine.Awaken(gameObject);
             else if (was && !gameObject.activeInHierarchy)
                 Engine.Deactivate(gameObject);
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
-        public Transform Find(string path)
-        {
-            Transform found = this;
-            foreach (string part in path.Split('/'))
-                found = found?.children.FirstOrDefault(c => c.name == part);
-            return found;
         }
 
         public IEnumerator GetEnumerator()

@@ -97,7 +97,6 @@ namespace UnityEngine
         public static event Action<string> Logged;
 
         public static void Log(object message) => Write(message?.ToString(), Console.Out);
-        public static void LogWarning(object message) => Write(message?.ToString(), Console.Out);
         public static void LogError(object message) => Write("Error: " + message, Console.Error);
         public static void LogException(Exception exception) => Write("Exception: " + exception, Console.Error);
 
@@ -258,7 +257,6 @@ namespace UnityEngine
     {
         private Dictionary<string, (float length, string function, object parameter)> clips = new Dictionary<string, (float, string, object)>();
         private Dictionary<string, string> transitions = new Dictionary<string, string>();
-        private readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         private float stateTime;
         private bool clipEnded;
 
@@ -283,12 +281,9 @@ namespace UnityEngine
 
         public void SetBool(string name, bool value)
         {
-            bools[name] = value;
             if (value && transitions.TryGetValue(name, out string state))
                 Play(state);
         }
-
-        public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
 
         internal override void Tick()
         {
