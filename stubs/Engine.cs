@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         static readonly List<Object> pendingDestroy = new List<Object>();
-        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> messages = new Dictionary<(Type, string, int), MethodInfo>();
         internal static int suspended;
 
         public static IReadOnlyList<GameObject> Roots => roots;
@@ -90,12 +90,12 @@ namespace UnityEngine
         internal static object Send(Object target, string message, params object[] args)
         {
             Type type = target.GetType();
-            if (!messages.TryGetValue((type, message), out MethodInfo method))
+            if (!messages.TryGetValue((type, message, args.Length), out MethodInfo method))
             {
                 for (Type t = type; method == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                     method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                         .FirstOrDefault(m => m.Name == message && m.GetParameters().Length == args.Length);
-                messages[(type, message)] = method;
+                messages[(type, message, args.Length)] = method;
             }
             if (method == null)
                 return null;
