@@ -154,6 +154,11 @@ namespace UnityEngine
             invokes.Add((owner, method, Time.time + time));
         }
 
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            invokes.RemoveAll(i => i.owner == (object)owner && i.method == method);
+        }
+
         internal static void Awaken(GameObject go)
         {
             if (suspended > 0 || go.isAsset || !go.activeInHierarchy)

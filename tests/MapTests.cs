@@ -63,7 +63,7 @@ namespace MelsaVo.Tests
         [Fact]
         public void FirstLevelDialogGoesOnByClickAndByItselfAndSkips()
         {
-            Player player = Play.ToMap();
+            Player player = Play.ToMap(prepare: profile => Game.Instance.voice = true);
             Assert.Equal("Vo, look! The forest path is open again.", Play.Text("Dialog Background/Text"));
             Assert.NotNull(Play.Active("Character M/Surprised"));
             Assert.Equal("CharacterMTalk", DialogsController.Instance.Animator.CurrentState);
@@ -75,6 +75,14 @@ namespace MelsaVo.Tests
             player.Wait(10.1f);
             Assert.Equal("Each solved table takes us one step further.", Play.Text("Dialog Background/Text"));
             Play.Run(player, "click Skip");
+            AudioSource voice = Play.Active("Dialog").GetComponent<AudioSource>();
+            bool voiced = false;
+            for (int i = 0; i < 50; i++)
+            {
+                player.Wait(Player.FrameTime);
+                voiced |= voice.isPlaying;
+            }
+            Assert.False(voiced);
             Assert.Null(Play.Active("Dialog Background"));
             Assert.True(Profile.GetDialogsShowedStateWithId(0).Achieved);
             Assert.NotNull(Play.Active("Tutorial Page"));
@@ -132,6 +140,7 @@ namespace MelsaVo.Tests
             Assert.Equal("Buy for 100 coins?", Play.Text("Buy Item Window/Body"));
             Play.Run(player, "click Buy Item Window/Yes");
             Assert.Null(Play.Active("Buy Item Window"));
+            Assert.True(Game.Instance.AnyWindowActive);
             Assert.Equal(50, Profile.GetCurrency(CurrencyTypes.Coins).Quantity);
             Assert.True(Profile.GetItemStateWithId(0).Achieved);
             Assert.NotNull(Play.Active("Item 0/Purchased"));

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using MelsaVo.Host;
+using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -64,9 +65,14 @@ namespace MelsaVo.Tests
         [Fact]
         public void LocalizatorFallsBackToEnglishAndReplacesMarks()
         {
-            Play.Start(gameXml: "<Game language=\"de\" autoLocalization=\"false\" />").Wait(0.1f);
+            Player player = Play.Start(gameXml: "<Game language=\"de\" autoLocalization=\"false\" />");
+            player.Wait(0.1f);
             Assert.Equal("de", Game.Instance.Language);
             Assert.Equal("Play", Localizator.GetText("play_txt"));
+            TMP_Text label = Builder.Text("Label", Builder.Obj("Button"));
+            Builder.Add<LocalizationModule>(label.transform.parent.gameObject, ("key", "play_txt"), ("localizableText", label));
+            player.Wait(0.1f);
+            Assert.Equal("Play", label.text);
             Assert.Equal("no_such_key", Localizator.GetText("no_such_key"));
             Assert.Equal("Opens at level 10", Localizator.GetRegexText("open_in_level_txt", "%s", "10"));
         }
@@ -102,6 +108,9 @@ namespace MelsaVo.Tests
             Play.Run(player, "click Extras", "click Wallpaper", "click Wallpaper Window/Next", "click Wallpaper Window/Next");
             Assert.Equal(0.2f, Play.Active("Wallpapers").GetComponent<Scrollbar>().value, 3);
             Assert.False(Play.Active("Wallpaper Window/Previous").GetComponent<ButtonState>().OnDisabled);
+            Play.Run(player, "click Wallpaper Window/Previous", "click Wallpaper Window/Previous");
+            Assert.Equal(0, Play.Active("Wallpapers").GetComponent<Scrollbar>().value, 3);
+            Assert.True(Play.Active("Wallpaper Window/Previous").GetComponent<ButtonState>().OnDisabled);
             Play.Run(player, "click Wallpaper Window/Close", "click Authors", "click Right");
             Assert.Equal(0, Play.Active("Page 2").transform.localPosition.x);
             Assert.True(Play.Active("Authors Window/Right").GetComponent<ButtonState>().OnDisabled);

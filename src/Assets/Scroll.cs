@@ -31,7 +31,7 @@ public class Scroll : MonoBehaviour
                 right.ButtonImage.sprite = right.Disable;
             }
 
-            if (scrollbar.value>0.1f)
+            if (scrollbar.value>0.05f)
             {
                 left.OnDisabled = false;
                 left.ButtonImage.sprite = left.Normal;
@@ -51,7 +51,7 @@ public class Scroll : MonoBehaviour
                 right.ButtonImage.sprite = right.Normal;
             }
 
-            if (scrollbar.value <= 0.1f)
+            if (scrollbar.value <= 0.05f)
             {
                 left.OnDisabled = true;
                 left.ButtonImage.sprite = left.Disable;

@@ -328,9 +328,9 @@ namespace MelsaVo
                 }
                 CurrentNoActionTime = 0f;
             }
-            catch
+            catch (System.Exception exception)
             {
-
+                Debug.LogException(exception);
             }
         }
 
@@ -343,9 +343,9 @@ namespace MelsaVo
                     OtherEvents[i].Invoke();
                     CurrentNoActionTime = 0f;
                 }
-                catch
+                catch (System.Exception exception)
                 {
-
+                    Debug.LogException(exception);
                 }
             }
         }

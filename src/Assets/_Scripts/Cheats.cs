@@ -101,7 +101,7 @@ namespace MelsaVo
                     mapWindowObject.SetActive(false);
                     gameplayWindowObject.SetActive(false);
                     minigameWindowObject.SetActive(false);
-
+                    tropheWindowObject.SetActive(false);
                 }
             }
 
@@ -186,10 +186,12 @@ namespace MelsaVo
                     if (ScenesController.GetActiveSceneName().Equals(Scenes.Gameplay))
                     {
                         StartCoroutine(GameplayController.Instance.MoveCardsToFinishPosition());
+                        break;
                     }
                 }
 
-                ScenesController.LoadScene(Scenes.Map);
+                if (!ScenesController.GetActiveSceneName().Equals(Scenes.Gameplay))
+                    ScenesController.LoadScene(Scenes.Map);
 
 
             }

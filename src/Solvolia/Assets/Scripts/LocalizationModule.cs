@@ -26,7 +26,8 @@ namespace MelsaVo
         private void Start()
         {
             // Init component
-            localizableText = GetComponent<TMP_Text>();
+            if (localizableText == null)
+                localizableText = GetComponent<TMP_Text>();
 
             // Check component is init
 

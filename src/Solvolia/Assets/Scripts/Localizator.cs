@@ -48,7 +48,9 @@ namespace MelsaVo
             
             catch
             {
-                TextAsset document = (TextAsset)Resources.Load("Localization/en/strings");
+                TextAsset document = (TextAsset)Resources.Load("Localization/" + Game.Instance.Language + "/strings");
+                if (document == null)
+                    document = (TextAsset)Resources.Load("Localization/en/strings");
                 doc.LoadXml(document.text);
             }
 
@@ -68,7 +70,9 @@ namespace MelsaVo
                 }
             }
 
+#if UNITY_STANDALONE_WIN
             SetWindowText(FindWindow(null, Application.productName), GetText("windowname_pc"));
+#endif
         }
 
         /// <summary>

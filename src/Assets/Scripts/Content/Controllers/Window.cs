@@ -4,6 +4,8 @@ namespace MelsaVo
 {
     public class Window : MonoBehaviour
     {
+        protected static int activeWindowsCount;
+
         public void SetActive(bool value)
         {
             gameObject.SetActive(value);
@@ -11,12 +13,14 @@ namespace MelsaVo
 
         private void OnEnable()
         {
+            activeWindowsCount++;
             Game.Instance.AnyWindowActive = true;
         }
 
         private void OnDisable()
         {
-            Game.Instance.AnyWindowActive = false;
+            activeWindowsCount--;
+            Game.Instance.AnyWindowActive = activeWindowsCount > 0;
         }
     }
 }

@@ -25,7 +25,7 @@ namespace MelsaVo
             if (TutorialController.Instance != null)
                 if (TutorialController.Instance.TutorialIsActive())
                     TutorialController.Instance.UnLockClick();
-            Game.Instance.AnyWindowActive = false;
+            Game.Instance.AnyWindowActive = activeWindowsCount > 0;
             AudioController.Instance.ResumeTrack();
         }
 

@@ -227,7 +227,7 @@ namespace MelsaVo
                 audio.volume = 0;
             }
 
-            int dialogEnd = ProfilesController.Instance.CurrentProfile.ProfileData.DialogEnd;
+            int dialogEnd = ProfilesController.Instance.CurrentProfile != null ? ProfilesController.Instance.CurrentProfile.ProfileData.DialogEnd : 0;
 
             if (dialogEnd == 1)
             {
@@ -300,6 +300,7 @@ namespace MelsaVo
         public void SkipDialog()
         {
             StopAllCoroutines();
+            CancelInvoke(nameof(PlayAudio));
             audio.Stop();
             Animator.Play("Dialogs Idle");
 
@@ -425,6 +426,7 @@ namespace MelsaVo
                         IsClickAvailable = false;
 
                         BackgroundImage.gameObject.SetActive(false);
+                        CancelInvoke(nameof(PlayAudio));
                         audio.Stop();
 
                         if (CurrentPage != null)
