@@ -78,7 +78,7 @@ namespace MelsaVo.Host
             {
                 GameObject go = Obj("Level " + i, levelsWindow);
                 go.AddComponent<Image>().sprite = Art("Map/Level");
-                go.AddComponent<Collider2D>();
+                go.AddComponent<BoxCollider2D>();
                 Add<ButtonState>(go, ("allowInteractable", true), ("normal", Art("Map/Level")), ("hover", Art("Map/Level Hover")),
                     ("pressed", Art("Map/Level Pressed")), ("disable", Art("Map/Level Disabled")));
                 List<GameObject> stars = new List<GameObject>();
@@ -234,7 +234,7 @@ namespace MelsaVo.Host
             for (int i = 0; i < 3; i++)
             {
                 GameObject label = Obj("Label " + (i + 1), root);
-                label.AddComponent<Collider2D>();
+                label.AddComponent<BoxCollider2D>();
                 Add<ClickableLabel>(label, ("index", i));
                 found.Add(Text("Found", label, "label_found_txt", false).gameObject);
             }

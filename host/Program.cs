@@ -8,6 +8,12 @@ namespace MelsaVo.Host
         public static void Main(string[] args)
         {
             string dataPath = args.Length > 0 ? args[0] : FindAssets(Directory.GetCurrentDirectory()) ?? FindAssets(AppContext.BaseDirectory);
+            if (dataPath == null)
+            {
+                Console.Error.WriteLine("No src/Assets folder found here or above: give the data folder as the first argument.");
+                Environment.ExitCode = 1;
+                return;
+            }
             string persistentDataPath = args.Length > 1 ? args[1]
                 : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MelsaVo");
             Player player = new Player(Path.GetFullPath(dataPath), persistentDataPath);

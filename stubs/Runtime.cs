@@ -203,7 +203,11 @@ namespace UnityEngine
     {
     }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
+    {
+    }
+
+    public class BoxCollider2D : Collider2D
     {
     }
 

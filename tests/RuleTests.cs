@@ -121,8 +121,8 @@ namespace MelsaVo.Tests
                 for (int i = 0; i < 3; i++)
                     levels.Add(Obj("Level " + i, root));
                 Add<MapLevelsSpaceMaker>(Obj("Space Maker", root), ("startPosition", new Vector3(0, 100, 0)), ("step", new Vector3(0, 50, 0)), ("levelsObjects", levels));
-                Obj("Edge", root).AddComponent<Collider2D>();
-                Obj("Wall", root).AddComponent<Collider2D>();
+                Obj("Edge", root).AddComponent<BoxCollider2D>();
+                Obj("Wall", root).AddComponent<BoxCollider2D>();
             });
             SceneManager.LoadScene("Parts");
             player.Wait(0.1f);
