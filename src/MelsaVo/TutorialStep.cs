@@ -187,7 +187,7 @@ namespace MelsaVo
             }
         }
 
-        public List<ParameterizedEvent> DisableActionEvenets
+        public List<ParameterizedEvent> DisableActionEvents
         {
             get
             {
@@ -269,9 +269,9 @@ namespace MelsaVo
                 {
                     LeftMouseButtonDownEvents[i].Invoke();
                 }
-                for (int i = 0; i < DisableActionEvenets.Count; i++)
+                for (int i = 0; i < DisableActionEvents.Count; i++)
                 {
-                    DisableActionEvenets[i].Invoke();
+                    DisableActionEvents[i].Invoke();
                 }
                 CurrentNoActionTime = 0f;
             }
@@ -281,9 +281,9 @@ namespace MelsaVo
                 {
                     RightMouseButtonDownEvents[i].Invoke();
                 }
-                for (int i = 0; i < DisableActionEvenets.Count; i++)
+                for (int i = 0; i < DisableActionEvents.Count; i++)
                 {
-                    DisableActionEvenets[i].Invoke();
+                    DisableActionEvents[i].Invoke();
                 }
                 CurrentNoActionTime = 0f;
             }
@@ -296,9 +296,9 @@ namespace MelsaVo
             {
                 EnabledEvents[i].Invoke();
             }
-            for (int i = 0; i < DisableActionEvenets.Count; i++)
+            for (int i = 0; i < DisableActionEvents.Count; i++)
             {
-                DisableActionEvenets[i].Invoke();
+                DisableActionEvents[i].Invoke();
             }
             CurrentNoActionTime = 0f;
         }
@@ -310,9 +310,9 @@ namespace MelsaVo
             {
                 DisabledEvents[i].Invoke();
             }
-            for (int i = 0; i < DisableActionEvenets.Count; i++)
+            for (int i = 0; i < DisableActionEvents.Count; i++)
             {
-                DisableActionEvenets[i].Invoke();
+                DisableActionEvents[i].Invoke();
             }
             CurrentNoActionTime = 0f;
         }
@@ -322,9 +322,9 @@ namespace MelsaVo
             try
             {
                 OtherEvents[value].Invoke();
-                for (int i = 0; i < DisableActionEvenets.Count; i++)
+                for (int i = 0; i < DisableActionEvents.Count; i++)
                 {
-                    DisableActionEvenets[i].Invoke();
+                    DisableActionEvents[i].Invoke();
                 }
                 CurrentNoActionTime = 0f;
             }

@@ -30,11 +30,11 @@ namespace MelsaVo
 			MainSpriteRenderer.size = new Vector2(52, 52);
 
 			StopAllCoroutines();
-			StartCoroutine(MoveToTarge(targetPosition, time, finishScale, finishSize, finishMoveAction));
+			StartCoroutine(MoveToTarget(targetPosition, time, finishScale, finishSize, finishMoveAction));
 		}
 
 
-		private IEnumerator MoveToTarge(Vector3 targetPosition, float time, Vector3 finishScale, Vector2 finishSize, UnityAction finishMoveAction)
+		private IEnumerator MoveToTarget(Vector3 targetPosition, float time, Vector3 finishScale, Vector2 finishSize, UnityAction finishMoveAction)
 		{
 			IsMove = true;
 

@@ -76,7 +76,7 @@ namespace MelsaVo
         public List<GameplayCardState> CollectedWildCards { get => collectedWildCards; set => collectedWildCards = value; }
         public List<AchievedObject> SkillsEmerged { get => skillsEmerged; set => skillsEmerged = value; }
         public List<int> SkillsCount { get => skillsCount; set => skillsCount = value; }
-        public List<int> SkillsCooldonwTime { get => skillsCooldownTime; set => skillsCooldownTime = value; }
+        public List<int> SkillsCooldownTime { get => skillsCooldownTime; set => skillsCooldownTime = value; }
         public List<AchievedObject> Items { get => items; set => items = value; }
         public List<AchievedObject> DialogsShowedStates { get => dialogsShowedStates; set => dialogsShowedStates = value; }
         public List<AchievedObject> ComicsShowedStates { get => comicsShowedStates; set => comicsShowedStates = value; }

@@ -75,17 +75,17 @@ namespace MelsaVo
             Invoke("PlayGameplayTracks", CurrentTrack.Source.clip.length);
         }
 
-        private void LoweVolume()
+        private void LowerVolume()
         {
             if (TempVolume == 0)
             {
                 TempVolume = ProfilesController.Instance.CurrentProfile.ProfileData.MusicVolumeValue;
                 ProfilesController.Instance.CurrentProfile.ProfileData.MusicVolumeValue *= 0.3f;
                 Refresh();
-                Invoke("NormolizeVolume", 2.5f);
+                Invoke("NormalizeVolume", 2.5f);
             }
         }
-        private void NormolizeVolume()
+        private void NormalizeVolume()
         {
             ProfilesController.Instance.CurrentProfile.ProfileData.MusicVolumeValue = TempVolume;
             TempVolume = 0;
@@ -137,7 +137,7 @@ namespace MelsaVo
 
                     if (Sounds[a].Key == AudioKey.LevelWon || Sounds[a].Key == AudioKey.LevelLost)
                     {
-                        LoweVolume();
+                        LowerVolume();
                     }
 
                     CurrentSound = Sounds[a];
@@ -167,7 +167,7 @@ namespace MelsaVo
                     // Check key is sound level won or lost
                     if (Sounds[a].Key == AudioKey.LevelWon || Sounds[a].Key == AudioKey.LevelLost)
                     {
-                        LoweVolume();
+                        LowerVolume();
                     }
                     ExtraSound = Sounds[a];
                     ExtraSound.Source.volume = Sounds[a].Volume * (ProfilesController.Instance.CurrentProfile != null ?
@@ -329,10 +329,10 @@ namespace MelsaVo
 
         private void PlayGameplayTracks()
         {
-            int temp = Random.Range(1, Tracks.Count);
-            if (CurrentTrack.Key != Tracks[temp].Key)
+            int trackIndex = Random.Range(1, Tracks.Count);
+            if (CurrentTrack.Key != Tracks[trackIndex].Key)
             {
-                switch (temp)
+                switch (trackIndex)
                 {
                     case 1:
                         PlayTrack(AudioKey.GameplayTrack1);

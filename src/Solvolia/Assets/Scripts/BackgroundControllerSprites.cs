@@ -22,10 +22,10 @@ namespace MelsaVo
 
         public Sprite GetSprite()
         {
-            var temp = ProfilesController.Instance.CurrentProfile.GetCurrentLevel();
-            if (temp > 160)
+            var level = ProfilesController.Instance.CurrentProfile.GetCurrentLevel();
+            if (level > 160)
             {
-                if (temp % 2 == 0)
+                if (level % 2 == 0)
                 {
                     return BackgroundsData[4].Background;
                 }
@@ -36,10 +36,10 @@ namespace MelsaVo
             }
             for (int i = 0; i < BackgroundsData.Length; i++)
             {
-                var spr = BackgroundsData[i].GetSprite(temp);
-                if (spr != null)
+                var sprite = BackgroundsData[i].GetSprite(level);
+                if (sprite != null)
                 {
-                    return spr;
+                    return sprite;
                 }
             }
             return null;
@@ -49,15 +49,15 @@ namespace MelsaVo
         private void Start()
         {
             BackgroundImage.sprite = GetSprite();
-            var temp = ProfilesController.Instance.CurrentProfile.GetCurrentLevel();
-            if (temp > 160)
+            var level = ProfilesController.Instance.CurrentProfile.GetCurrentLevel();
+            if (level > 160)
             {
-                if (temp % 2 == 0)
+                if (level % 2 == 0)
                 {
                     BackgroundImage.sprite = BackgroundsData[4].Background;
                     return;
                 }
-                else if(temp % 2 != 0)
+                else if(level % 2 != 0)
                 {
                     BackgroundImage.sprite = BackgroundsData[5].Background;
                     return;
@@ -67,15 +67,15 @@ namespace MelsaVo
         private void OnEnable()
         {
             BackgroundImage.sprite = GetSprite();
-            var temp = ProfilesController.Instance.CurrentProfile.GetCurrentLevel();
-            if (temp > 160)
+            var level = ProfilesController.Instance.CurrentProfile.GetCurrentLevel();
+            if (level > 160)
             {
-                if (temp % 2 == 0)
+                if (level % 2 == 0)
                 {
                     BackgroundImage.sprite = BackgroundsData[4].Background;
                     return;
                 }
-                else if (temp % 2 != 0)
+                else if (level % 2 != 0)
                 {
                     BackgroundImage.sprite = BackgroundsData[5].Background;
                     return;

@@ -180,10 +180,10 @@ namespace MelsaVo
         }
         public IEnumerator Pulsate()
         {
-            bool temp = true;
+            bool growing = true;
             while (true)
             {
-                if (temp)
+                if (growing)
                 {
                     if (gameObject.transform.localScale != new Vector3(1.1f, 1.1f, 1.1f))
                     {
@@ -191,7 +191,7 @@ namespace MelsaVo
                     }
                     else
                     {
-                        temp = false;
+                        growing = false;
                     }
                 }
                 else
@@ -202,7 +202,7 @@ namespace MelsaVo
                     }
                     else
                     {
-                        temp = true;
+                        growing = true;
                     }
                 }
 

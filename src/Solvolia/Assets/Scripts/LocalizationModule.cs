@@ -19,7 +19,7 @@ namespace MelsaVo
         #region Properties
         public string Key { get => key; set => key = value; }
         public TMP_Text LocalizableText { get => localizableText; set => localizableText = value; }
-        public bool ToLowe { get => toLower; set => toLower = value; }
+        public bool ToLower { get => toLower; set => toLower = value; }
         #endregion
 
 
@@ -49,7 +49,7 @@ namespace MelsaVo
 
             if (description != string.Empty)
             {
-                if (ToLowe)
+                if (ToLower)
                 {
                     description = description.ToUpper();
                 }

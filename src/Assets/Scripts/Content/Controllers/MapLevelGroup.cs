@@ -53,10 +53,10 @@ namespace MelsaVo
             
             NumberStars.text = numberStars.ToString();
 
-            InitialzieState(IsOpen);
+            InitializeState(IsOpen);
         }
 
-        public void InitialzieState(bool value)
+        public void InitializeState(bool value)
         {
             OpenState.SetActive(value);
             ClosedState.SetActive(!value);
