@@ -6,9 +6,8 @@ public class WorkshopController : MonoBehaviour
 {
     void Start()
     {
-        Affect a = new Affect();
-        System.DateTime res =
-            System.DateTime.Parse(a.LifeTimeInString, CultureInfo.CreateSpecificCulture("ru-RU"));
-        string s = JsonUtility.ToJson(a);
+        Affect affect = new Affect();
+        System.DateTime.Parse(affect.LifeTimeInString, CultureInfo.CreateSpecificCulture("ru-RU"));
+        JsonUtility.ToJson(affect);
     }
 }

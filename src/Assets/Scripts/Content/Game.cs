@@ -116,7 +116,7 @@ namespace MelsaVo
 
             try
             {
-                if (Convert.ToBoolean((element as XmlElement).GetAttribute("autoLocalization")))
+                if (Convert.ToBoolean(element.GetAttribute("autoLocalization")))
                 {
                     if (Application.systemLanguage == SystemLanguage.Russian)
                         Language = "ru";
@@ -138,11 +138,11 @@ namespace MelsaVo
                         Language = "en";
                 }
                 else
-                    Language = (element as XmlElement).GetAttribute("language");
+                    Language = element.GetAttribute("language");
             }
             catch
             {
-                Language = (element as XmlElement).GetAttribute("language");
+                Language = element.GetAttribute("language");
             }
 
             Localizator.Initialize();

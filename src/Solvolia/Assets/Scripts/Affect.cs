@@ -43,7 +43,7 @@ namespace MelsaVo
 
         public System.DateTime GetLifeTime()
         {
-            return System.DateTime.Parse(LifeTimeInString, System.Globalization.CultureInfo.CreateSpecificCulture("ru-RU")); ;
+            return System.DateTime.Parse(LifeTimeInString, System.Globalization.CultureInfo.CreateSpecificCulture("ru-RU"));
         }
     }
 }
