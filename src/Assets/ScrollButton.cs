@@ -23,9 +23,9 @@ public class ScrollButton : MonoBehaviour
     {
         Debug.Log("ProfilesController.Instance.CurrentProfile.GetCurrentLevel()-" +
             $"1 {(ProfilesController.Instance.CurrentProfile.
-            GetMaximumOpenLevel() - 1) / 40}");
+            GetMaximumOpenLevel() - 1) / Game.Instance.LevelInWorldCount}");
         switch ((ProfilesController.Instance.CurrentProfile.
-            GetMaximumOpenLevel() - 1) / 40)
+            GetMaximumOpenLevel() - 1) / Game.Instance.LevelInWorldCount)
         {
             case 0:
                 _idSheet = 0;
