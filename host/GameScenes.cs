@@ -141,7 +141,7 @@ namespace MelsaVo.Host
                 ("currencyType", CurrencyTypes.Coins), ("value", 100), ("booleanOperationType", BooleanOperationTypes.Less));
             trigger.ConditionMet.AddListener(() => hint.SetActive(true));
             trigger.ConditionNotMet.AddListener(() => hint.SetActive(false));
-            Button("Close", window.gameObject, () => controller.EnableStoryWindow(false), "close_txt");
+            Button("Close", window.gameObject, () => controller.EnableStoreWindow(false), "close_txt");
 
             BuyItemWindow buyWindow = Window<BuyItemWindow>("Buy Item Window", root, "buy_txt");
             Set(buyWindow, ("windowBodyText", Text("Body", buyWindow.gameObject)));

@@ -38,7 +38,7 @@ namespace MelsaVo
             DontDestroyOnLoad(gameObject);
         }
 
-        public void EnableStoryWindow(bool value)
+        public void EnableStoreWindow(bool value)
         {
             StoreWindow.SetActive(value);
             if (value)

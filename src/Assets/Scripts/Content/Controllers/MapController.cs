@@ -183,7 +183,7 @@ namespace MelsaVo
 
         public void EnableItems(bool value)
         {
-            StoreController.Instance.EnableStoryWindow(value);
+            StoreController.Instance.EnableStoreWindow(value);
         }
 
         public void LoadScene(string name)
